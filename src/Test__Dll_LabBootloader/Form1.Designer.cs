@@ -17,6 +17,9 @@ namespace Test__Dll_LabBootloader
         private System.Windows.Forms.Label lbl_ContatoreSchede;
         private System.Windows.Forms.Button btn_WaitForDevices;
         private System.Windows.Forms.Button btnProgramAll;
+        private System.Windows.Forms.Button btnPingDevice;
+        private System.Windows.Forms.Button btnReset;
+        private System.Windows.Forms.Button btnStartFirmware;
 
         protected override void Dispose(bool disposing)
         {
@@ -37,6 +40,9 @@ namespace Test__Dll_LabBootloader
             this.group_main = new System.Windows.Forms.GroupBox();
             this.btn_WaitForDevices = new System.Windows.Forms.Button();
             this.btnProgramAll = new System.Windows.Forms.Button();
+            this.btnPingDevice = new System.Windows.Forms.Button();
+            this.btnReset = new System.Windows.Forms.Button();
+            this.btnStartFirmware = new System.Windows.Forms.Button();
             this.lstLog = new System.Windows.Forms.ListBox();
             this.label3 = new System.Windows.Forms.Label();
             this.progressBar1 = new System.Windows.Forms.ProgressBar();
@@ -101,6 +107,9 @@ namespace Test__Dll_LabBootloader
             // 
             this.group_main.Controls.Add(this.btn_WaitForDevices);
             this.group_main.Controls.Add(this.btnProgramAll);
+            this.group_main.Controls.Add(this.btnPingDevice);
+            this.group_main.Controls.Add(this.btnReset);
+            this.group_main.Controls.Add(this.btnStartFirmware);
             this.group_main.Controls.Add(this.lstLog);
             this.group_main.Controls.Add(this.label3);
             this.group_main.Controls.Add(this.txtFirmFile);
@@ -132,6 +141,36 @@ namespace Test__Dll_LabBootloader
             this.btnProgramAll.Text = "2 - Firmware update";
             this.btnProgramAll.UseVisualStyleBackColor = true;
             this.btnProgramAll.Click += new System.EventHandler(this.btnProgramAll_Click_1);
+            // 
+            // btnPingDevice
+            // 
+            this.btnPingDevice.Location = new System.Drawing.Point(6, 264);
+            this.btnPingDevice.Name = "btnPingDevice";
+            this.btnPingDevice.Size = new System.Drawing.Size(125, 33);
+            this.btnPingDevice.TabIndex = 14;
+            this.btnPingDevice.Text = "Ping";
+            this.btnPingDevice.UseVisualStyleBackColor = true;
+            this.btnPingDevice.Click += new System.EventHandler(this.btnPingDevice_Click);
+            // 
+            // btnReset
+            // 
+            this.btnReset.Location = new System.Drawing.Point(141, 264);
+            this.btnReset.Name = "btnReset";
+            this.btnReset.Size = new System.Drawing.Size(125, 33);
+            this.btnReset.TabIndex = 15;
+            this.btnReset.Text = "Reset";
+            this.btnReset.UseVisualStyleBackColor = true;
+            this.btnReset.Click += new System.EventHandler(this.btnReset_Click);
+            // 
+            // btnStartFirmware
+            // 
+            this.btnStartFirmware.Location = new System.Drawing.Point(276, 264);
+            this.btnStartFirmware.Name = "btnStartFirmware";
+            this.btnStartFirmware.Size = new System.Drawing.Size(125, 33);
+            this.btnStartFirmware.TabIndex = 16;
+            this.btnStartFirmware.Text = "Start Firmware";
+            this.btnStartFirmware.UseVisualStyleBackColor = true;
+            this.btnStartFirmware.Click += new System.EventHandler(this.btnStartFirmware_Click);
             // 
             // lstLog
             // 

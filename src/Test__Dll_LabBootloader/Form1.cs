@@ -22,11 +22,24 @@ namespace Test__Dll_LabBootloader
          * </remarks>
          */
         int[] DeviceEnumMatch;
+        /// <summary>Product id of the boards this updater is for.</summary>
+        const int UpdaterProductId = 0x0015;
+        /// <summary>Most devices one search can list, the size of DeviceEnumMatch.</summary>
+        const int MaxDevices = 256;
+        /// <summary>Timeout in ms passed to the library for each firmware upload.</summary>
+        const uint FirmwareUploadTimeOut = 60000;
         /** <summary>trivial constructor</summary>
          */
         public Form1()
         {
             InitializeComponent();
+        }
+
+        private void Form1_Load(object sender, EventArgs e)
+        {
+            DeviceEnumMatch = new int[MaxDevices];
+            SpecificProductId = UpdaterProductId;
+            cbxSearchTime.SelectedItem = "5";
         }
         /** <summary>Looks for devices.</summary>
          */
@@ -243,9 +256,9 @@ namespace Test__Dll_LabBootloader
             if (this.lstDev.SelectedIndex >= 0)
             {
                 group_main.Enabled = false;
-                // The list row is passed directly as the device index, and the same holds for
-                // reset and exit.
-                if (CDll_LabBootloader.Dll_PingDevice((uint)this.lstDev.SelectedIndex) > 0)
+                // The list row is turned into the device index through DeviceEnumMatch, as in
+                // Upload_File, and the same holds for reset and exit.
+                if (CDll_LabBootloader.Dll_PingDevice((uint)DeviceEnumMatch[this.lstDev.SelectedIndex]) > 0)
                 {
                     System.Windows.Forms.MessageBox.Show("Device Ready!", "Result:", MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information);
                 }
@@ -266,7 +279,7 @@ namespace Test__Dll_LabBootloader
             if (this.lstDev.SelectedIndex >= 0)
             {
                 group_main.Enabled = false;
-                if (CDll_LabBootloader.Dll_ResetDevice((uint)this.lstDev.SelectedIndex) > 0)
+                if (CDll_LabBootloader.Dll_ResetDevice((uint)DeviceEnumMatch[this.lstDev.SelectedIndex]) > 0)
                 {
                     // After a reset the listed rows no longer apply, so a new search is needed
                     // before they are used again.
@@ -290,7 +303,7 @@ namespace Test__Dll_LabBootloader
             if (this.lstDev.SelectedIndex >= 0)
             {
                 group_main.Enabled = false;
-                if (CDll_LabBootloader.Dll_ExitBootloader((uint)this.lstDev.SelectedIndex) > 0)
+                if (CDll_LabBootloader.Dll_ExitBootloader((uint)DeviceEnumMatch[this.lstDev.SelectedIndex]) > 0)
                 {
                     System.Windows.Forms.MessageBox.Show("Exit Bootloader OK!", "Result:", MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information);
                 }
@@ -385,6 +398,35 @@ namespace Test__Dll_LabBootloader
             }
 
             group_main.Enabled = true;
+        }
+
+        private void btnSelectFile_Click(object sender, EventArgs e)
+        {
+            using (OpenFileDialog dlgFirmFile = new OpenFileDialog())
+            {
+                if (dlgFirmFile.ShowDialog() == DialogResult.OK)
+                {
+                    txtFirmFile.Text = dlgFirmFile.FileName;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Uploads the file in txtFirmFile as firmware to every listed device, one after the other.
+        /// Each result is shown in lstLog only.
+        /// </summary>
+        unsafe private void btnProgramAll_Click_1(object sender, EventArgs e)
+        {
+            // The library takes the path as a NUL-terminated byte string, pinned for all the uploads.
+            byte[] FilePath = System.Text.Encoding.Default.GetBytes(txtFirmFile.Text + "\0");
+
+            fixed (byte* pFilePath = FilePath)
+            {
+                for (int row = 0; row < lstDev.Items.Count; row++)
+                {
+                    Upload_File(false, FirmwareUploadTimeOut, false, row, pFilePath);
+                }
+            }
         }
     }
 }
