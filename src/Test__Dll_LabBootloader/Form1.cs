@@ -59,6 +59,7 @@ namespace Test__Dll_LabBootloader
             {
                 System.Windows.Forms.MessageBox.Show("Error Dll_WaitDevices!", "Error:", MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
 
+                lstDev.BackColor = Color.White;
                 group_main.Enabled = true;
                 return;
             }
@@ -73,7 +74,7 @@ namespace Test__Dll_LabBootloader
                 UInt32 MAC_LL;
                 UInt32 Version;
                 // On failure the list is cleared but the loop goes on, so devices after this one
-                // can still be listed.
+                // can still be listed, from row 0, each with its DeviceEnumMatch entry.
                 if (CDll_LabBootloader.Dll_GetDeviceInfo(i, out MAC_HH, out MAC_LL, out Version) < 1)
                 {
 
@@ -91,6 +92,7 @@ namespace Test__Dll_LabBootloader
                     Firmware_Ver = (Version & 0xff00) >> 8;
                     Firmware_Rel = (Version & 0xff);
 
+                    DeviceEnumMatch[lstDev.Items.Count] = (int)i;
                     // PadLeft only widens the hex strings, to 4 and 8 lowercase digits. MAC_HH
                     // 0x12 with MAC_LL 0xAB gives "0012000000ab".
                     lstDev.Items.Add("MAC: " + Convert.ToString(MAC_HH, 16).PadLeft(4, '0') + Convert.ToString(MAC_LL, 16).PadLeft(8, '0') + " , Boot Ver: " + Convert.ToString(Bootloader_Ver) + "." + Convert.ToString(Bootloader_Rel) + " Firmware Ver:" + Convert.ToString(Firmware_Ver) + "." + Convert.ToString(Firmware_Rel));
@@ -110,8 +112,8 @@ namespace Test__Dll_LabBootloader
 
             progressBar1.Step = 1;
             // Turns the list row into the device's enumeration index. The rows and DeviceEnumMatch
-            // must come from the same search.
-            uint IDX = (uint)DeviceEnumMatch[par_DeviceListId];
+            // must come from the same search. A row below 0 means that no device is selected.
+            int IDX = par_DeviceListId >= 0 ? DeviceEnumMatch[par_DeviceListId] : -1;
 
             if (IDX >= 0)
             {
@@ -124,11 +126,11 @@ namespace Test__Dll_LabBootloader
 
                 if (par_IsBootloader)
                 {
-                    uploadrest = CDll_LabBootloader.Dll_UploadBootloader(IDX, ref FilePath, par_TimeOut);
+                    uploadrest = CDll_LabBootloader.Dll_UploadBootloader((uint)IDX, ref FilePath, par_TimeOut);
                 }
                 else
                 {
-                    uploadrest = CDll_LabBootloader.Dll_UploadFirmwareUsingPacket(IDX, ref FilePath, par_TimeOut);
+                    uploadrest = CDll_LabBootloader.Dll_UploadFirmwareUsingPacket((uint)IDX, ref FilePath, par_TimeOut);
                 }
                 if (uploadrest < 1)
                 {
@@ -345,6 +347,7 @@ namespace Test__Dll_LabBootloader
             {
                 System.Windows.Forms.MessageBox.Show("Error Dll_WaitDevices!", "Error:", MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
 
+                lstDev.BackColor = Color.White;
                 group_main.Enabled = true;
 
                 return;
