@@ -122,17 +122,17 @@ namespace Test__Dll_LabBootloader
 
                 Boolean CurState = group_main.Enabled;
                 group_main.Enabled = false;
-                int uploadrest;
+                int UploadResult;
 
                 if (par_IsBootloader)
                 {
-                    uploadrest = CDll_LabBootloader.Dll_UploadBootloader((uint)IDX, ref FilePath, par_TimeOut);
+                    UploadResult = CDll_LabBootloader.Dll_UploadBootloader((uint)IDX, ref FilePath, par_TimeOut);
                 }
                 else
                 {
-                    uploadrest = CDll_LabBootloader.Dll_UploadFirmwareUsingPacket((uint)IDX, ref FilePath, par_TimeOut);
+                    UploadResult = CDll_LabBootloader.Dll_UploadFirmwareUsingPacket((uint)IDX, ref FilePath, par_TimeOut);
                 }
-                if (uploadrest < 1)
+                if (UploadResult < 1)
                 {
                     if (par_ShowMsg == true)
                     {
