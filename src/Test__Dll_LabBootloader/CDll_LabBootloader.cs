@@ -1,4 +1,3 @@
-using System;
 using System.Runtime.InteropServices;
 namespace Test__Dll_LabBootloader
 {

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Threading;
 using System.Windows.Forms;
-using Test__Dll_LabBootloader;
 namespace Test__Dll_LabBootloader
 {
     public partial class Form1 : System.Windows.Forms.Form
@@ -105,7 +104,7 @@ namespace Test__Dll_LabBootloader
         /// firmware, and polls until the upload finishes. It returns true only if no call failed,
         /// no unknown status was seen and the final status is COMPLETED_OK.
         /// </summary>
-        unsafe private System.Boolean Upload_File(Boolean par_IsBootloader, uint par_TimeOut, Boolean par_ShowMsg, int par_DeviceListId, byte* FilePath)
+        unsafe private Boolean Upload_File(Boolean par_IsBootloader, uint par_TimeOut, Boolean par_ShowMsg, int par_DeviceListId, byte* FilePath)
         {
             uint Status, UploadPerc, OperError;
             Boolean RetVal = true;

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using Test__Dll_LabBootloader;
 namespace Test__Dll_LabBootloader
 {
     static class Program

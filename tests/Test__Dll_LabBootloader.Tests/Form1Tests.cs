@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using Test__Dll_LabBootloader;
 using Xunit;
 
 namespace Test__Dll_LabBootloader.Tests
